@@ -1,0 +1,18 @@
+namespace NDBGen.Descriptors.Tables.Tokens
+{
+    /// <summary>
+    /// Table-level marker for a flags enum.
+    /// </summary>
+    [TableTokenDescriptor]
+    public class FlagsEnumTokenDescriptor : TableTokenDescriptorBase
+    {
+        /// <summary>
+        /// Gets the token tha this descriptor represents.
+        /// </summary>
+        /// <value />
+        protected override char Token
+        {
+            get { return '&'; }
+        }
+    }
+}
