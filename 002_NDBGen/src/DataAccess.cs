@@ -46,7 +46,7 @@ namespace NDBGen
                 {
                     if (config.SeparateFiles)
                     {
-                        outputFile = new FileInfo(Path.Combine(outputRootPath, generator.GetBaseContextOutputFilePath(config)));
+                        outputFile = new FileInfo(Path.Combine(outputRootPath, generator.GetBaseContextOutputFilePath(config).Replace('\\', Path.DirectorySeparatorChar)));
                         writer = outputFile.CreateWriter(false);
                     }
                     generator.WriteBaseContext(config, writer);
@@ -70,7 +70,7 @@ namespace NDBGen
                     {
                         if (config.SeparateFiles)
                         {
-                            outputFile = new FileInfo(Path.Combine(outputRootPath, generator.GetModelOutputFilePath(config, table)));
+                            outputFile = new FileInfo(Path.Combine(outputRootPath, generator.GetModelOutputFilePath(config, table).Replace('\\', Path.DirectorySeparatorChar)));
                             writer = outputFile.CreateWriter(false);
                         }
                         generator.WriteModel(config, table, writer);
@@ -88,7 +88,7 @@ namespace NDBGen
                     // write context type if the generator supports it
                     if (generator.CanGenerateContextType)
                     {
-                        var contextFileName = Path.Combine(outputRootPath, generator.GetContextOutputFilePath(config, group.Key));
+                        var contextFileName = Path.Combine(outputRootPath, generator.GetContextOutputFilePath(config, group.Key).Replace('\\', Path.DirectorySeparatorChar));
                         // A context sharing the model's file goes through the current model
                         // writer; otherwise its own file is opened and closed here.
                         var contextWriter = config.ModelAndContextInSameFile ? writer : new FileInfo(contextFileName).CreateWriter(!config.ModelAndContextInSameFile);
@@ -98,7 +98,7 @@ namespace NDBGen
 
                         // The context file is added to the project directly, without the
                         // merge-type check AddToProject applies to the other files.
-                        var localPath = contextFileName.Replace(outputRootPath, String.Empty).Trim(new[] { '\\' });
+                        var localPath = contextFileName.Replace(outputRootPath, String.Empty).Replace(Path.DirectorySeparatorChar, '\\').Trim(new[] { '\\' });
                         if (hasProject)
                         {
                             projectFileManager.AddFileReference(localPath);
@@ -119,7 +119,7 @@ namespace NDBGen
         private static void AddToProject(IProjectFileManager projectFileManager, FileInfo outputFile, string outputRootPath)
         {
             /* determine generation type */
-            var localPath = outputFile.FullName.Replace(outputRootPath, String.Empty).Trim(new[] { '\\' });
+            var localPath = outputFile.FullName.Replace(outputRootPath, String.Empty).Replace(Path.DirectorySeparatorChar, '\\').Trim(new[] { '\\' });
             var pattern = localPath.Replace(outputFile.Extension, String.Empty);
             if (pattern.EndsWith(".g"))
                 pattern = pattern.Substring(0, pattern.Length - 2);

@@ -34,7 +34,7 @@ namespace NDBGen
 		/// Throws NotSupportedException for every value not listed, including Numeric, Real,
 		/// SysName and None.
 		/// </summary>
-		public static Type Map(DataType type)
+		public static Type Map(this DataType type)
 		{
 			switch(type)
 			{

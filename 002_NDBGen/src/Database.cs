@@ -243,7 +243,7 @@ namespace NDBGen
 								e = a,
 								unresolvedDependencies = a.Data.Columns
 									.Select(c => new { columnData = c, foreignKeyTable = c.ReferencedTableSchema != null ? new TableKey(c.ReferencedTableSchema, c.ReferencedTableName) : new TableKey() })
-									.Where(a1 => a1.foreignKeyTable != default(TableKey) && a1.foreignKeyTable != a.e.Data.TableKey && !writtenData.Any(w => w.TableKey == a1.foreignKeyTable))
+									.Where(a1 => a1.foreignKeyTable != default(TableKey) && a1.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w => w.TableKey == a1.foreignKeyTable))
 									.Select(a2 => string.Format("{0}.{1}", a2.foreignKeyTable.SchemaName, a2.foreignKeyTable.TableName))
 							})
 							.OrderBy(a => a.e.Data.TableSchemaName)

@@ -28,7 +28,7 @@ namespace NDBGen
             if (fix.Name == "net40" && fix.Parent.Name == "lib" && fix.Parent.Parent.Parent.Name == "packages")
             {
                 directories = fix.Parent.Parent.Parent.GetDirectories("NDBGen.Plugins.*")
-                    .Select(plugin => Path.Combine(plugin.FullName, "lib\\net40"));
+                    .Select(plugin => Path.Combine(plugin.FullName, "lib", "net40"));
             }
 
             Catalog = new AggregateCatalog(directories.Select(d => new DirectoryCatalog(d))) { Catalogs = { new AssemblyCatalog(assembly) } };

@@ -21,7 +21,7 @@ namespace NDBGen
                     m => m.ConfigurationName == config.ProjectFileManager);
             // A named manager that cannot be found is a configuration error, while an unset name
             // means no project handling.
-            if (config.ProjectFileManager != null && projectFileManager == null)
+            if (!String.IsNullOrEmpty(config.ProjectFileManager) && projectFileManager == null)
                 throw new ConfigurationErrorsException(
                     string.Format("Could not find a project manager implementation named '{0}'.",
                                   config.ProjectFileManager));

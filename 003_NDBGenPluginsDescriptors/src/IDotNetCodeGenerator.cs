@@ -1,4 +1,3 @@
-using NDBGen.Plugins.Compiler;
 using NDBGen.Plugins.Descriptors.Tables.Tokens;
 using NDBGen.Descriptors.Tables;
 using NDBGen.Descriptors.Tables.Tokens;

@@ -89,18 +89,16 @@ namespace NDBGen.Plugins
 			#region Constructors *******************************************
 			internal GeneratorLibraries()
 			{
-				LibraryHelper helper = new LibraryHelper();
-
-				this.ColumnDataTypeGenerators = helper.Import<TColumnDataTypeSnippetGenerator>();
-				this.ColumnTokenGenerators = helper.Import<TColumnTokenSnippetGenerator>();
-				this.TableTokenGenerators = helper.Import<TTableTokenSnippetGenerator>();
+				this.ColumnDataTypeGenerators = new ExportLibrary<TColumnDataTypeSnippetGenerator, IGeneratorMetadata>(PluginLibraries.Catalog);
+				this.ColumnTokenGenerators = new ExportLibrary<TColumnTokenSnippetGenerator, IGeneratorMetadata>(PluginLibraries.Catalog);
+				this.TableTokenGenerators = new ExportLibrary<TTableTokenSnippetGenerator, IGeneratorMetadata>(PluginLibraries.Catalog);
 			}
 			#endregion
 
 			#region Properties *********************************************
-			internal ImportResult<TColumnDataTypeSnippetGenerator> ColumnDataTypeGenerators { get; private set; }
-			internal ImportResult<TColumnTokenSnippetGenerator> ColumnTokenGenerators { get; private set; }
-			internal ImportResult<TTableTokenSnippetGenerator> TableTokenGenerators { get; private set; } 
+			internal ExportLibrary<TColumnDataTypeSnippetGenerator, IGeneratorMetadata> ColumnDataTypeGenerators { get; private set; }
+			internal ExportLibrary<TColumnTokenSnippetGenerator, IGeneratorMetadata> ColumnTokenGenerators { get; private set; }
+			internal ExportLibrary<TTableTokenSnippetGenerator, IGeneratorMetadata> TableTokenGenerators { get; private set; } 
 			#endregion
 		}
 		#endregion

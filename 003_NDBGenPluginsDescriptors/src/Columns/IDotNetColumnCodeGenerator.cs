@@ -1,4 +1,3 @@
-using NDBGen.Plugins.Compiler;
 using NDBGen.Descriptors.Columns;
 using NDBGen.Plugins.Descriptors.Columns.Tokens;
 

@@ -209,7 +209,7 @@ namespace NDBGen
             if (path == null)
             {
                 dependentFile = null;
-                return GeneratedMergeType.NoMergedPartial;
+                return GeneratedMergeType.GeneratedOnly;
             }
 
             // Keeps only the file name, e.g. "Models\Foo.cs" gives "Foo.cs".
@@ -219,9 +219,9 @@ namespace NDBGen
 
             // For example, "Foo.s.cs" becomes "Foo.s", which gives Schema.
             if (file.Name.Replace(file.Extension, string.Empty).EndsWith(".s"))
-                return GeneratedMergeType.Schema;
+                return GeneratedMergeType.DoNotGenerate;
 
-            return GeneratedMergeType.Model;
+            return GeneratedMergeType.GeneratePartial;
         }
     }
 }

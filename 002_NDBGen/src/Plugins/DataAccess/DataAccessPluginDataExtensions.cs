@@ -85,7 +85,7 @@ namespace NDBGen.Plugins.DataAccess
 		/// generatorType needs a public parameterless constructor and must implement TGenerator.
 		/// Otherwise CreateInstance or the cast throws.
 		/// </summary>
-		private static TGenerator ActivateGenerator<TGenerator, TDescriptor>(Type generatorType, IPluginData pluginData, TDescriptor descriptor)
+		internal static TGenerator ActivateGenerator<TGenerator, TDescriptor>(Type generatorType, IPluginData pluginData, TDescriptor descriptor)
 			where TGenerator : IGenerator<TDescriptor>
 			where TDescriptor : IDescriptor
 		{

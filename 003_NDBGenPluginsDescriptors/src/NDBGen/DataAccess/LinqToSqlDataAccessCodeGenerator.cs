@@ -7,7 +7,7 @@ using NDBGen.Plugins;
 using NDBGen.Plugins.DataAccess;
 using NDBGen.Plugins.Descriptors;
 
-namespace NDBGen.DataAccess
+namespace NDBGen.Plugins.DataAccess
 {
     /// <summary>
     /// Registered under the key "LinqToSql"; the generated sources target LINQ to SQL's DataContext

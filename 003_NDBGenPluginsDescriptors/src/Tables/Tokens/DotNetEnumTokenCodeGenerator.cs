@@ -83,16 +83,16 @@ namespace NDBGen.Plugins.Descriptors.Tables.Tokens
         {
             switch (dataType)
             {
-                case DataType.Byte:
+                case DataType.TinyInt:
                     return "byte";
 
-                case DataType.Int16:
+                case DataType.SmallInt:
                     return "short";
 
-                case DataType.Int32:
+                case DataType.Int:
                     return "int";
 
-                case DataType.Int64:
+                case DataType.BigInt:
                     return "long";
             }
             throw new NotSupportedException();
