@@ -68,7 +68,7 @@ namespace NDBGen
                     descriptor.Init(this.Name);
             }
 
-            foreach (var line in lines.Skip(1).Where(l => l.Trim().Length > 0))
+            foreach (var line in lines.Skip(1))
                 this.Columns.Add(new Column(this, line).Parse());
 
             if (scriptedData != null)
