@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace NDBGen.Tests
@@ -52,6 +53,34 @@ namespace NDBGen.Tests
                 var script = workspace.Read("base.sql");
                 Assert.Contains("@value=3,@name='';", script);
                 Assert.Contains("@name='O''Brien',@value=0;", script);
+            }
+        }
+
+        [Fact]
+        public void PassesDecimalScalesCompositeKeysAndGuidValuesAsTheTablesTakeThem()
+        {
+            using (var workspace = new Workspace())
+            {
+                workspace.Write("schema.txt", "dbo\n\ttags\n\t\tid|uniqueidentifier|*\n\t\tlabel|nvarchar,30\n\titems\n\t\tid|int|*+\n\t\tname|nvarchar,30\n\t\ttag_id|uniqueidentifier|>dbo.tags.id?\n\t\tprice|decimal,9,2\n"
+                    + "\tslots\n\t\titem_id|int|*>dbo.items.id\n\t\tpos|smallint|*\n\t\tlabel|nvarchar,20\n");
+                workspace.Write("base.txt", "#dbo.tags\n|id|label*\n\t#label|red\n\t^|blue\n#dbo.items\n|name*|tag_id=dbo.tags.id(label)|price\npen|red|1.25\ncup||3.5\n"
+                    + "#dbo.items\n|name*|price|tag_id=dbo.tags.id(*)\nbox|2\n#dbo.slots\n|item_id*=dbo.items.id(name)|pos|label\npen|2|second\n");
+                workspace.Write("sample.txt", "");
+
+                Assert.Equal(0, workspace.Run(Output));
+                var script = workspace.Read("base.sql");
+                Workspace.AssertSqlParses(script);
+                Assert.Contains("@price decimal(9,2)", script);
+
+                Assert.Matches(@"set\s+\[label\] = @label\s+where \[item_id\] = @item_id_lookup;", script);
+                Assert.Contains("exec [dbo].[define_Base_slot] @item_id_name='pen',@pos=2,@label='second';", script);
+
+                var redId = new Guid(MD5.HashData(Encoding.UTF8.GetBytes("red")));
+                Assert.Equal(2, Regex.Matches(script, Regex.Escape(string.Format("convert(uniqueidentifier, '{0}');", redId))).Count);
+                Assert.Equal(2, Regex.Matches(script, @"convert\(").Count);
+                Assert.Contains("@name='pen',@tag_id_label='red',@price=1.25;", script);
+                Assert.Contains("@name='cup',@tag_id_label=null,@price=3.5;", script);
+                Assert.Contains("exec [dbo].[define_Base_item_each_tag_id] @name='box',@price=2;", script);
             }
         }
 
