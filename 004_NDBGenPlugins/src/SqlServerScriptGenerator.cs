@@ -156,18 +156,27 @@ namespace NDBGen.Plugins
 
 			foreach (var entry in data.Entries)
 			{
+				// A value of "^" repeats the value given for this column in the previous
+				// entry, so tableValues must persist across entries and is filled only by
+				// non-caret values; after this loop it holds this entry's value for each column.
+				// A caret in the first entry yields null, which is then written as the
+				// empty-value default below. Entries may list fewer values than there are
+				// columns; missing trailing values are treated as null in the same way.
+				for (int i = 0; i < columnData.Length; i++)
+				{
+					var value = i < entry.Values.Length ? entry.Values[i] : null;
+					if (value != "^")
+						tableValues[i] = value;
+				}
+
 				// if any columns exist that need to be converted to a different type to
 				// fit the stored procedure parameter, we'll start by declaring
 				// the variables that will be used by the SP
 				foreach (var column in columnData.Where(c => c.DataType.RequiresConvert()))
 				{
-					// The variable holds the value that the exec passes: "^" stands for the previous
-					// entry's value, which tableValues still holds here. An empty or missing value
-					// is passed as null or its default below, so it needs no variable.
-					var index = Array.IndexOf(columnData, column);
-					var value = index < entry.Values.Length ? entry.Values[index] : null;
-					if (value == "^")
-						value = tableValues[index];
+					// An empty value is passed as null or its default below, so it needs no
+					// variable.
+					var value = tableValues[Array.IndexOf(columnData, column)];
 					if (String.IsNullOrEmpty(value))
 						continue;
 
@@ -188,9 +197,7 @@ namespace NDBGen.Plugins
 						throw new ArgumentException(string.Format("The lookup data for {0}.{1} specifies more value indexes than columns", table.Schema, table.Name));
 
 					var column = columnData[i];
-					// Entries may list fewer values than there are columns; missing trailing
-					// values are treated as null and then written as the column's empty default.
-					var value = i < entry.Values.Length ? entry.Values[i] : null;
+					var value = tableValues[i];
 
 					// The bulk-insert column is not a procedure parameter, because its values come
 					// from the referenced table, so it gets no argument. columnIndex is not
@@ -198,15 +205,6 @@ namespace NDBGen.Plugins
 					if (column.TriggersBulkInsert)
 						continue;
 					
-					// A value of "^" repeats the value given for this column in the previous
-					// entry, so tableValues must persist across entries and is filled only by
-					// non-caret values. A caret in the first entry yields null, which is then
-					// written as the empty-value default below.
-					if (value == "^")
-						value = tableValues[i];
-					else
-						tableValues[i] = value;
-
 					// Bit values are given as true/false text and written as 1 or 0. Boolean.Parse
 					// throws a FormatException for any other non-empty text, such as "1" or "yes".
 					if (column.Type == DataType.Bit && !String.IsNullOrEmpty(value))
