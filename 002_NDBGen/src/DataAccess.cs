@@ -38,7 +38,7 @@ namespace NDBGen
                 if (!config.SeparateFiles)
                 {
                     outputFile = ProjectManagement.GetOutputFile(outputRootPath, generator.GetModelOutputFilePath(config, null));
-                    writer = outputFile.CreateWriter(false);
+                    writer = outputFile.CreateWriter(true);
                 }
 
                 // write base context
@@ -47,7 +47,7 @@ namespace NDBGen
                     if (config.SeparateFiles)
                     {
                         outputFile = new FileInfo(Path.Combine(outputRootPath, generator.GetBaseContextOutputFilePath(config).Replace('\\', Path.DirectorySeparatorChar)));
-                        writer = outputFile.CreateWriter(false);
+                        writer = outputFile.CreateWriter(true);
                     }
                     generator.WriteBaseContext(config, writer);
                     if (config.SeparateFiles)
@@ -71,7 +71,7 @@ namespace NDBGen
                         if (config.SeparateFiles)
                         {
                             outputFile = new FileInfo(Path.Combine(outputRootPath, generator.GetModelOutputFilePath(config, table).Replace('\\', Path.DirectorySeparatorChar)));
-                            writer = outputFile.CreateWriter(false);
+                            writer = outputFile.CreateWriter(true);
                         }
                         generator.WriteModel(config, table, writer);
                         if (config.SeparateFiles)

@@ -7,8 +7,9 @@ namespace NDBGen
     static class GeneratorExtensions
     {
         /// <summary>
-        /// With overwrite false the file opens with OpenOrCreate, so existing bytes past what is
-        /// written stay in the file; pass true to truncate.
+        /// With overwrite true the file is truncated, so it holds only what is written; the
+        /// generators pass true. With false it opens with OpenOrCreate and older bytes past the
+        /// new text stay.
         /// </summary>
         public static IIndentedTextWriter CreateWriter(this FileInfo file, bool overwrite =false)
         {

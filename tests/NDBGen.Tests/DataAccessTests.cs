@@ -34,13 +34,28 @@ namespace NDBGen.Tests
                 var order = workspace.Read("Sales/Order.g.cs");
                 Assert.Contains("namespace App.Data.Sales", order);
                 Assert.Contains("public DateTime? ShippedAt { get; set; }", order);
-                Assert.Contains("public OrderStatus Status { get; set; }", order);
+                Assert.Contains("public Dbo.OrderStatus Status { get; set; }", order);
                 Assert.Contains("UpdateCheck = UpdateCheck.Never)]\n\t\tpublic String Note", order.Replace("\r\n", "\n"));
 
                 var status = workspace.Read("Dbo/OrderStatus.g.cs");
                 Assert.Contains("public enum OrderStatus : int", status);
                 Assert.Contains("Shipped = 2", status);
                 Assert.DoesNotContain("class", status);
+            }
+        }
+
+        [Fact]
+        public void LeavesNoOldTextWhenASecondRunWritesAShorterFile()
+        {
+            using (var workspace = new Workspace())
+            {
+                Assert.Equal(0, workspace.Run(Output));
+                workspace.Write("schema.txt", workspace.Read("schema.txt").Replace("\t\tnote|nvarchar,max|?\n", string.Empty));
+
+                Assert.Equal(0, workspace.Run(Output));
+                var order = workspace.Read("Sales/Order.g.cs");
+                Workspace.AssertCSharpParses(order);
+                Assert.DoesNotContain("Note", order);
             }
         }
 
