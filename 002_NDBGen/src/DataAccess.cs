@@ -90,21 +90,28 @@ namespace NDBGen
                     {
                         var contextFileName = Path.Combine(outputRootPath, generator.GetContextOutputFilePath(config, group.Key).Replace('\\', Path.DirectorySeparatorChar));
                         // A context sharing the model's file goes through the current model
-                        // writer; otherwise its own file is opened and closed here.
-                        var contextWriter = config.ModelAndContextInSameFile ? writer : new FileInfo(contextFileName).CreateWriter(!config.ModelAndContextInSameFile);
+                        // writer; with separate files that writer is closed, so the last model's
+                        // file is opened again to append to it. Otherwise its own file is opened
+                        // and closed here.
+                        var contextWriter = config.ModelAndContextInSameFile ? (config.SeparateFiles ? outputFile.CreateWriter(false) : writer) : new FileInfo(contextFileName).CreateWriter(!config.ModelAndContextInSameFile);
                         generator.WriteContextType(config, group, contextWriter);
-                        if (!config.ModelAndContextInSameFile)
+                        if (!config.ModelAndContextInSameFile || config.SeparateFiles)
                             contextWriter.Dispose();
 
                         // The context file is added to the project directly, without the
-                        // merge-type check AddToProject applies to the other files.
+                        // merge-type check AddToProject applies to the other files. A context in
+                        // the model's file has no file of its own to add.
                         var localPath = contextFileName.Replace(outputRootPath, String.Empty).Replace(Path.DirectorySeparatorChar, '\\').Trim(new[] { '\\' });
-                        if (hasProject)
+                        if (hasProject && !config.ModelAndContextInSameFile)
                         {
                             projectFileManager.AddFileReference(localPath);
                         }
                     }
                 }
+
+                // The single output file is closed once everything has been written to it.
+                if (!config.SeparateFiles)
+                    writer.Dispose();
 
                 // The project file is saved once per configuration, after all its files are added.
                 if (hasProject)

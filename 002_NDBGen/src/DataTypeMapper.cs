@@ -67,7 +67,7 @@ namespace NDBGen
 					return typeof(decimal);
 
 				case DataType.Float:
-					return typeof(float);
+					return typeof(double);
 
 				case DataType.Date:
 				case DataType.DateTime:

@@ -8,13 +8,12 @@ namespace NDBGen
     {
         /// <summary>
         /// With overwrite true the file is truncated, so it holds only what is written; the
-        /// generators pass true. With false it opens with OpenOrCreate and older bytes past the
-        /// new text stay.
+        /// generators pass true. With false the file is kept and the new text is appended to it.
         /// </summary>
         public static IIndentedTextWriter CreateWriter(this FileInfo file, bool overwrite =false)
         {
             EnsurePath(file);
-            return new IndentedTextWriter(file.Open((overwrite) ? FileMode.Create : FileMode.OpenOrCreate, FileAccess.Write, FileShare.None));
+            return new IndentedTextWriter(file.Open((overwrite) ? FileMode.Create : FileMode.Append, FileAccess.Write, FileShare.None));
         }
         public static void EnsurePath(this FileInfo info)
         {

@@ -82,9 +82,8 @@ namespace NDBGen
         {
             // gather list of definitions
             var scriptedData = new List<ScriptedTableData>();
-            // Lines split only on Environment.NewLine, so a file with different line endings
-            // arrives as fewer, longer lines.
-            var lines = s.Split(new[] {Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries);
+            // Lines split on "\n" with any "\r" before it dropped, whatever the platform's newline.
+            var lines = s.GetLines();
             // Blank lines and lines starting with "-" are dropped before parsing, so they never
             // start, end or join a definition.
             var linesQueue = new Queue<string>(lines.Where(line => line.Trim() != string.Empty
@@ -107,14 +106,11 @@ namespace NDBGen
                 else if (line.StartsWith("|"))
                     current.ColumnDefLine = line;
                 else
-                {
                     current.DataLines.Add(line);
-                    // The last definition is only saved here, when the final queued line is a data
-                    // line; a file ending on a "#" or "|" line does not save its last definition.
-                    if (!linesQueue.Any())
-                        definitionText.Add(current);
-                }
             }
+            // The last definition is saved once every line is read, whether or not it has data lines.
+            if (current != null)
+                definitionText.Add(current);
             
             // make sure there are no null column lines
             var missingColumnDefLine = definitionText.FirstOrDefault(d => String.IsNullOrEmpty(d.ColumnDefLine));

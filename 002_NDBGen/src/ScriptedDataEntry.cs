@@ -62,8 +62,9 @@ namespace NDBGen
                     var sourceColumnValue = entries[sourceColumnIndex];
 
                     // create a GUID hash out of the source column's value
-                    var hasherMD5 = MD5.Create();
-                    var hashBytes = hasherMD5.ComputeHash(Encoding.UTF8.GetBytes(sourceColumnValue));
+                    byte[] hashBytes;
+                    using (var hasherMD5 = MD5.Create())
+                        hashBytes = hasherMD5.ComputeHash(Encoding.UTF8.GetBytes(sourceColumnValue));
                     // MD5 yields exactly the 16 bytes this Guid constructor needs, so equal source
                     // values always give the same GUID.
                     this.Values[entryIndex] = new Guid(hashBytes).ToString();

@@ -193,7 +193,7 @@ namespace NDBGen.Plugins
 				int columnIndex = 0;
 				for (int i = 0; i < columnData.Length; i++)
 				{
-					if(!(i < columnData.Length))
+					if(entry.Values.Length > columnData.Length)
 						throw new ArgumentException(string.Format("The lookup data for {0}.{1} specifies more value indexes than columns", table.Schema, table.Name));
 
 					var column = columnData[i];
@@ -275,7 +275,7 @@ namespace NDBGen.Plugins
 		public void WriteDefineProcedure(string prefix, Table table, ScriptedTableData data, IIndentedTextWriter writer)
 		{
 			// no data was defined for this table, don't try to do anything
-			if (data == null || !(data.Entries.Any(e => e.Values.Any(v => !string.IsNullOrEmpty(v)))))
+			if (data == null || !(data.Entries.Any(e => e.Values.Any())))
 				return;
 
 			if (table.Columns == null)

@@ -60,6 +60,38 @@ namespace NDBGen.Tests
         }
 
         [Fact]
+        public void WritesTheContextBesideTheModelsOrEverythingInOneFileWhenTheSettingsSaySo()
+        {
+            using (var workspace = new Workspace())
+            {
+                Assert.Equal(0, workspace.Run(Output.Replace("generateBaseContext", "modelAndContextInSameFile=\"true\" generateBaseContext")));
+                var lines = workspace.Read("Sales/OrderLine.g.cs");
+                Assert.Contains("public partial class OrderLine", lines);
+                Assert.Contains("public Table<OrderLine> OrderLines", lines);
+                Assert.False(File.Exists(workspace.PathOf("Sales/_DB.g.cs")));
+
+                Assert.Equal(0, workspace.Run(Output.Replace("generateBaseContext", "separateFiles=\"false\" generateBaseContext")));
+                var single = workspace.Read("_DB.g.cs");
+                Assert.Contains("public partial class DB : DataContext", single);
+                Assert.Contains("public partial class OrderLine", single);
+            }
+        }
+
+        [Fact]
+        public void GivesAFloatColumnADoubleProperty()
+        {
+            using (var workspace = new Workspace())
+            {
+                workspace.Write("schema.txt", "dbo\n\tmeasures\n\t\tid|int|*+\n\t\tratio|float\n");
+                workspace.Write("base.txt", "");
+                workspace.Write("sample.txt", "");
+
+                Assert.Equal(0, workspace.Run(Output));
+                Assert.Contains("public Double Ratio { get; set; }", workspace.Read("Dbo/Measure.g.cs"));
+            }
+        }
+
+        [Fact]
         public void KeepsTheClassOfAnEnumTableWithOtherColumns()
         {
             using (var workspace = new Workspace())

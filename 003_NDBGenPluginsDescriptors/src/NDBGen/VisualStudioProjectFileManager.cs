@@ -159,12 +159,12 @@ namespace NDBGen
             //Find the elementName based on the file type
             var elementName = GetElementNameByExtension(new FileInfo(relativePath).Extension);
 
-            // SingleOrDefault throws if more than one empty ItemGroup exists.
+            // With several empty ItemGroups, the first one is taken.
             XElement parent =
                 //Prefer an item group containing elements of type elementName
                 innerDoc.Descendants(Name("ItemGroup")).Where(itemGroup => itemGroup.Descendants(Name(elementName)).Any()).FirstOrDefault() ??
                 //Alternatively, an empty item group
-                innerDoc.Descendants(Name("ItemGroup")).SingleOrDefault(e => !e.HasElements);
+                innerDoc.Descendants(Name("ItemGroup")).FirstOrDefault(e => !e.HasElements);
 
             //As a last resort, create a new item group
             if (parent == null)
@@ -200,8 +200,9 @@ namespace NDBGen
 
         public GeneratedMergeType GetMergeType(string pathWithNoExtension, out string dependentFile)
         {
-            // Fewest dot-separated parts wins, e.g. "Foo.cs" (2) before "Foo.s.cs" (3).
-            var path = innerDoc.Descendants(Name("Compile")).Select(compile => new { compile = compile, include = compile.Attribute("Include").Value })
+            // Fewest dot-separated parts wins, e.g. "Foo.cs" (2) before "Foo.s.cs" (3). Entries
+            // without an Include, such as Remove or Update ones, name no file of the project.
+            var path = innerDoc.Descendants(Name("Compile")).Where(compile => compile.Attribute("Include") != null).Select(compile => new { compile = compile, include = compile.Attribute("Include").Value })
                             .Where(c => c.include.StartsWith(pathWithNoExtension + "."))
                             .OrderBy(c => c.include.Split('.').Length)
                             .Select(c => c.include).FirstOrDefault();

@@ -43,7 +43,9 @@ namespace NDBGen.Plugins.DataAccess
         string IDataAccessCodeFileGenerator.GetModelOutputFilePath(SchemaDataAccessOutputElement config, Table table)
         {
             // Model files sit in the schema's folder, named by the table's type name, e.g. schema
-            // "sales" and type Order give "Sales\Order.g.cs".
+            // "sales" and type Order give "Sales\Order.g.cs". A null table asks for the one file
+            // that holds every model when separate files are off.
+            if (table == null) return "_DB.g.cs";
             return String.Format(@"{0}\{1}.g.cs", table.Schema.ToPascalCase(), table.TypeName);
         }
 
@@ -54,6 +56,7 @@ namespace NDBGen.Plugins.DataAccess
         void IDataAccessCodeFileGenerator.WriteBaseContext(SchemaDataAccessOutputElement config, IIndentedTextWriter writer)
         {
             var nameSpace = config.GetSetting("rootNamespace");
+            if (nameSpace.EndsWith(".")) nameSpace = nameSpace.TrimEnd('.');
 
             writer.WriteLine("using System;");
             writer.WriteLine("using System.Data;");
@@ -100,6 +103,7 @@ namespace NDBGen.Plugins.DataAccess
         void IDataAccessCodeFileGenerator.WriteContextType(SchemaDataAccessOutputElement config, IEnumerable<Table> tables, IIndentedTextWriter writer)
         {
             string nameSpace = config.GetSetting("rootNamespace");
+            if (nameSpace.EndsWith(".")) nameSpace = nameSpace.TrimEnd('.');
             var schemas = tables.Select(t => t.Schema).Distinct();
             // Several schemas cause an exception. An empty sequence gets past this check but fails
             // at First() below.

@@ -93,7 +93,8 @@ namespace NDBGen.Descriptors.Columns.Tokens
         }
 
         /// <summary>
-        /// Serves as a hash function for a particular type. 
+        /// Serves as a hash function for a particular type. Like Equals, it ignores the token's
+        /// value, so equal tokens give the same hash code.
         /// </summary>
         /// <returns>
         /// A hash code for the current <see cref="T:System.Object"/>.
@@ -102,7 +103,6 @@ namespace NDBGen.Descriptors.Columns.Tokens
         public sealed override int GetHashCode()
         {
             var result = this.Token.GetHashCode();
-            if (this.TokenValue != null) result ^= this.TokenValue.GetHashCode();
             return result;
         }
     }

@@ -9,7 +9,7 @@ namespace NDBGen.Plugins.Descriptors.Columns.Tokens
 		/// The name uses the referenced table and column plus this table and column, e.g.
 		/// "FK__Role_RoleId__User_RoleId".
 		/// </summary>
-		private const string SQL_FORMAT = "constraint [FK__{0}_{2}__{1}_{4}] foreign key ([{2}]) references [{3}].[{0}] ([{4}])";
+		private const string SQL_FORMAT = "constraint [FK__{0}_{4}__{1}_{2}] foreign key ([{2}]) references [{3}].[{0}] ([{4}])";
 
 		protected override void WriteSql(IIndentedTextWriter writer)
 		{
