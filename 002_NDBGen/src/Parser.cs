@@ -82,12 +82,10 @@ namespace NDBGen
         {
             // gather list of definitions
             var scriptedData = new List<ScriptedTableData>();
-            // Lines split on "\n" with any "\r" before it dropped, whatever the platform's newline.
+            // GetLines splits on "\n" whatever the platform's newline and drops blank lines; lines
+            // starting with "-" are dropped too, so neither ever starts, ends or joins a definition.
             var lines = s.GetLines();
-            // Blank lines and lines starting with "-" are dropped before parsing, so they never
-            // start, end or join a definition.
-            var linesQueue = new Queue<string>(lines.Where(line => line.Trim() != string.Empty
-                && !line.StartsWith("-")));
+            var linesQueue = new Queue<string>(lines.Where(line => !line.StartsWith("-")));
             var definitionText = new List<ScriptedTableDataDefinition>();
             ScriptedTableDataDefinition current = null;
             while (linesQueue.Any())

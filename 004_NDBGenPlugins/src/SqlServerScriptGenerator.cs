@@ -190,12 +190,12 @@ namespace NDBGen.Plugins
 				// execute the SP
 				writer.Write(SqlDataResources.DefineExecSPNameFormat, table.Schema, table.Name.Depluralize(), prefix ?? string.Empty, bulkInsertSuffix);
 
+				if(entry.Values.Length > columnData.Length)
+					throw new ArgumentException(string.Format("The lookup data for {0}.{1} specifies more value indexes than columns", table.Schema, table.Name));
+
 				int columnIndex = 0;
 				for (int i = 0; i < columnData.Length; i++)
 				{
-					if(entry.Values.Length > columnData.Length)
-						throw new ArgumentException(string.Format("The lookup data for {0}.{1} specifies more value indexes than columns", table.Schema, table.Name));
-
 					var column = columnData[i];
 					var value = tableValues[i];
 

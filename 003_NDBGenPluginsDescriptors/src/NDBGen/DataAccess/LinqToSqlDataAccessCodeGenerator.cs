@@ -55,8 +55,7 @@ namespace NDBGen.Plugins.DataAccess
         /// </summary>
         void IDataAccessCodeFileGenerator.WriteBaseContext(SchemaDataAccessOutputElement config, IIndentedTextWriter writer)
         {
-            var nameSpace = config.GetSetting("rootNamespace");
-            if (nameSpace.EndsWith(".")) nameSpace = nameSpace.TrimEnd('.');
+            var nameSpace = GetRootNamespace(config);
 
             writer.WriteLine("using System;");
             writer.WriteLine("using System.Data;");
@@ -102,8 +101,7 @@ namespace NDBGen.Plugins.DataAccess
         /// </summary>
         void IDataAccessCodeFileGenerator.WriteContextType(SchemaDataAccessOutputElement config, IEnumerable<Table> tables, IIndentedTextWriter writer)
         {
-            string nameSpace = config.GetSetting("rootNamespace");
-            if (nameSpace.EndsWith(".")) nameSpace = nameSpace.TrimEnd('.');
+            string nameSpace = GetRootNamespace(config);
             var schemas = tables.Select(t => t.Schema).Distinct();
             // Several schemas cause an exception. An empty sequence gets past this check but fails
             // at First() below.
@@ -148,10 +146,7 @@ namespace NDBGen.Plugins.DataAccess
         /// </summary>
         public void WriteModel(SchemaDataAccessOutputElement config, Table table, IIndentedTextWriter writer)
         {
-            string rootNamespace = config.GetSetting("rootNamespace");
-            // Trailing dots are trimmed so that the namespace concatenation below does not produce
-            // "..".
-            if (rootNamespace.EndsWith(".")) rootNamespace = rootNamespace.TrimEnd('.');
+            string rootNamespace = GetRootNamespace(config);
 
             // SingleOrDefault throws if a table carries more than one enum descriptor.
             var enumTokenDescriptor = (EnumTokenDescriptor)table.Descriptors.SingleOrDefault(t => t.GetType() == typeof(EnumTokenDescriptor));
@@ -226,6 +221,15 @@ namespace NDBGen.Plugins.DataAccess
             }
 
             writer.WriteLine("}");
+        }
+
+        /// <summary>
+        /// Gets the rootNamespace setting with trailing dots trimmed, so that joining a schema's
+        /// name to it does not produce "..".
+        /// </summary>
+        private static string GetRootNamespace(SchemaDataAccessOutputElement config)
+        {
+            return config.GetSetting("rootNamespace").TrimEnd('.');
         }
 
         /// <summary>

@@ -102,8 +102,7 @@ namespace NDBGen.Descriptors.Columns.Tokens
         /// <filterpriority>2</filterpriority>
         public sealed override int GetHashCode()
         {
-            var result = this.Token.GetHashCode();
-            return result;
+            return this.Token.GetHashCode();
         }
     }
 }
