@@ -88,10 +88,10 @@ namespace NDBGen
                             table = a,
                             unresolvedDependencies = a.Columns
                                 .SelectMany(c=> c.Descriptors, (c, d) => new {c, d})
-                                .Select(a1 => new {c1 = a1.c, d1 = a1.d, foreignKeyToken = a1.d as ForeignKeyTokenDescriptor})
-                                .Select(a2 => new {a2 = a2, fkTable = a2.foreignKeyToken != null ? new TableKey(a2.foreignKeyToken.ForeignKeySchema, a2.foreignKeyToken.ForeignKeyTable) : new TableKey()})
-                                .Where(a2 => a2.a2.foreignKeyToken != null && a2.fkTable != a.Key && !writtenTables.Any(t => t.Key == a2.fkTable))
-                                .Select(a3 => string.Format("{0}.{1}", a3.fkTable.SchemaName, a3.fkTable.TableName))
+                                .Select(columnDescriptor => new {column = columnDescriptor.c, descriptor = columnDescriptor.d, foreignKeyToken = columnDescriptor.d as ForeignKeyTokenDescriptor})
+                                .Select(token => new {token = token, fkTable = token.foreignKeyToken != null ? new TableKey(token.foreignKeyToken.ForeignKeySchema, token.foreignKeyToken.ForeignKeyTable) : new TableKey()})
+                                .Where(reference => reference.token.foreignKeyToken != null && reference.fkTable != a.Key && !writtenTables.Any(t => t.Key == reference.fkTable))
+                                .Select(reference => string.Format("{0}.{1}", reference.fkTable.SchemaName, reference.fkTable.TableName))
                         })
                         .OrderBy(a => a.table.Schema)
                         .ThenBy(a => a.table.Name)
@@ -114,10 +114,10 @@ namespace NDBGen
                             table = a,
                             unresolvedDependencies = a.Columns
                                 .SelectMany(c => c.Descriptors, (c, d) => new { c, d })
-                                .Select(a1 => new { c1 = a1.c, d1 = a1.d, foreignKeyToken = a1.d as ForeignKeyTokenDescriptor })
-                                .Select(a2 => new { a2 = a2, fkTable = a2.foreignKeyToken != null ? new TableKey(a2.foreignKeyToken.ForeignKeySchema, a2.foreignKeyToken.ForeignKeyTable) : new TableKey() })
-                                .Where(a2 => a2.a2.foreignKeyToken != null && a2.fkTable != a.Key && !writtenTables.Any(t => t.Key == a2.fkTable))
-                                .Select(a3 => a3.fkTable)
+                                .Select(columnDescriptor => new { column = columnDescriptor.c, descriptor = columnDescriptor.d, foreignKeyToken = columnDescriptor.d as ForeignKeyTokenDescriptor })
+                                .Select(token => new { token = token, fkTable = token.foreignKeyToken != null ? new TableKey(token.foreignKeyToken.ForeignKeySchema, token.foreignKeyToken.ForeignKeyTable) : new TableKey() })
+                                .Where(reference => reference.token.foreignKeyToken != null && reference.fkTable != a.Key && !writtenTables.Any(t => t.Key == reference.fkTable))
+                                .Select(reference => reference.fkTable)
                         })
                         .Where(a => !a.unresolvedDependencies.Any())
                         .GroupBy(a => a.table.Schema, a => a.table)
@@ -243,8 +243,8 @@ namespace NDBGen
 								e = a,
 								unresolvedDependencies = a.Data.Columns
 									.Select(c => new { columnData = c, foreignKeyTable = c.ReferencedTableSchema != null ? new TableKey(c.ReferencedTableSchema, c.ReferencedTableName) : new TableKey() })
-									.Where(a1 => a1.foreignKeyTable != default(TableKey) && a1.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w => w.TableKey == a1.foreignKeyTable))
-									.Select(a2 => string.Format("{0}.{1}", a2.foreignKeyTable.SchemaName, a2.foreignKeyTable.TableName))
+									.Where(reference => reference.foreignKeyTable != default(TableKey) && reference.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w => w.TableKey == reference.foreignKeyTable))
+									.Select(reference => string.Format("{0}.{1}", reference.foreignKeyTable.SchemaName, reference.foreignKeyTable.TableName))
 							})
 							.OrderBy(a => a.e.Data.TableSchemaName)
 							.ThenBy(a => a.e.Data.TableName)
@@ -260,8 +260,8 @@ namespace NDBGen
 						e = a,
 						unresolvedDependencies = a.Data.Columns
 							.Select(c => new {columnData = c, foreignKeyTable = c.ReferencedTableSchema != null ? new TableKey(c.ReferencedTableSchema, c.ReferencedTableName) : new TableKey()})
-							.Where(a1 => a1.foreignKeyTable != default(TableKey) && a1.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w=>w.TableKey==a1.foreignKeyTable))
-							.Select(a2 => a2.foreignKeyTable)
+							.Where(reference => reference.foreignKeyTable != default(TableKey) && reference.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w=>w.TableKey==reference.foreignKeyTable))
+							.Select(reference => reference.foreignKeyTable)
 					})
 					.Where(a => !a.unresolvedDependencies.Any())
 					.Select(a => a.e)

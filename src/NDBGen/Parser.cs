@@ -31,15 +31,15 @@ namespace NDBGen
             var data = (from sourceGroup in config.Data
                 from source in sourceGroup
                     select new { sourceGroup, source }
-                    into a
+                    into groupSource
                     select new
                     {
-                        a,
-                        entries = ParseScriptedData(FindSourceFile(a.source.Path)),
-                    }into a
-                   from entry in a.entries
-                   select new { a, entry })
-                   .GroupBy(a => a.a.a.sourceGroup.Name, a => a.entry)
+                        groupSource,
+                        entries = ParseScriptedData(FindSourceFile(groupSource.source.Path)),
+                    }into parsedSource
+                   from entry in parsedSource.entries
+                   select new { parsedSource, entry })
+                   .GroupBy(a => a.parsedSource.groupSource.sourceGroup.Name, a => a.entry)
                    .ToArray();
             
             var tables = (from source in config.Schema
@@ -48,8 +48,8 @@ namespace NDBGen
                                         source,
                                         entries = Parser.ParseTables(Parser.FindSourceFile(source.Path), data),
                                     }
-                         into a
-                         from entry in a.entries
+                         into parsedSource
+                         from entry in parsedSource.entries
                          select entry)
                          .ToArray();
 
@@ -154,12 +154,12 @@ namespace NDBGen
                 var lines = item.GetLines();
                 var outerSchema = lines.First();
                 lines.RemoveAt(0);
-                var tables2 = lines.CombineLines().Chop();
-                foreach (var table in tables2)
+                var tableBlocks = lines.CombineLines().Chop();
+                foreach (var tableBlock in tableBlocks)
                 {
-                    var t = new Table(table, outerSchema);
-                    t.Parse(scriptedData);
-                    tables.Add(t);
+                    var table = new Table(tableBlock, outerSchema);
+                    table.Parse(scriptedData);
+                    tables.Add(table);
                 }
             }
             return tables;

@@ -23,11 +23,11 @@ namespace NDBGen
         public static void Init()
         {
             var assembly = typeof(PluginLibraries).Assembly;
-            var fix = new FileInfo(assembly.Location).Directory;
+            var assemblyDirectory = new FileInfo(assembly.Location).Directory;
             IEnumerable<string> directories = new string[0];
-            if (fix.Name == "net40" && fix.Parent.Name == "lib" && fix.Parent.Parent.Parent.Name == "packages")
+            if (assemblyDirectory.Name == "net40" && assemblyDirectory.Parent.Name == "lib" && assemblyDirectory.Parent.Parent.Parent.Name == "packages")
             {
-                directories = fix.Parent.Parent.Parent.GetDirectories("NDBGen.Plugins.*")
+                directories = assemblyDirectory.Parent.Parent.Parent.GetDirectories("NDBGen.Plugins.*")
                     .Select(plugin => Path.Combine(plugin.FullName, "lib", "net40"));
             }
 

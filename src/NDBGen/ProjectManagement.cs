@@ -59,9 +59,9 @@ namespace NDBGen
         /// <summary>
         /// Gets the output file and ensures the directory will exist before the file is created.
         /// </summary>
-        public static FileInfo GetOutputFile(string outputRootPath, string rootPath)
+        public static FileInfo GetOutputFile(string outputRootPath, string relativePath)
         {
-            var outputFile = new FileInfo(Path.Combine(outputRootPath, rootPath));
+            var outputFile = new FileInfo(Path.Combine(outputRootPath, relativePath));
             var containerDir = outputFile.Directory;
             // Creates the target folder, including missing parents, so the writer does not fail on
             // a path not yet on disk.

@@ -130,15 +130,14 @@ namespace NDBGen
         {
             // The list is materialized first so removing entries does not alter the sequence being
             // enumerated.
-            var compiles = innerDoc.Root.Descendants(Name("ItemGroup"))
+            var generatedEntries = innerDoc.Root.Descendants(Name("ItemGroup"))
                     .SelectMany(itemGroup => itemGroup.Descendants(), (itemGroup, entry) => new { itemGroup = itemGroup, entry = entry })
                     .Where(c => c.entry.Attribute("Include") != null && c.entry.Attribute("Include").Value.Contains(".g."))
                     .Select(c => c.entry).ToList();
 
-            for (int i = 0; i < compiles.Count; i++)
+            for (int i = 0; i < generatedEntries.Count; i++)
             {
-                var entry = compiles[i];
-                entry.Remove();
+                generatedEntries[i].Remove();
             }
         }
 

@@ -81,16 +81,16 @@ namespace NDBGen.Plugins
 									   let generator = this.GetGeneratorForDescriptor(descriptor)
 									   select new { descriptor, generator };
 
-			var comparers = descriptorGenerators.Where(c => c.generator != null).Select(c => c.generator);
+			var snippetGenerators = descriptorGenerators.Where(c => c.generator != null).Select(c => c.generator);
 
 			// Descriptors with no generator are skipped. The rest are written in their sort order,
 			// separated by spaces.
-			foreach (var comparer in comparers.SortOrdered())
+			foreach (var snippetGenerator in snippetGenerators.SortOrdered())
 			{
-				if (comparer != comparers.First())
+				if (snippetGenerator != snippetGenerators.First())
 					writer.Write(' ');
 
-				comparer.WriteSql(writer);
+				snippetGenerator.WriteSql(writer);
 			}
 
 			writer.Write(',');
@@ -128,20 +128,20 @@ namespace NDBGen.Plugins
 			// referenced table, not a value of the column's type, so its DataType is None too.
 			var columnData = (from lc in data.Columns
 							 join c in table.Columns on lc.Name equals c.Name into columns
-							 from cols in columns.DefaultIfEmpty()
+							 from tableColumn in columns.DefaultIfEmpty()
 							 select new
 							 {
 								 Name = lc.Name,
 								 ParameterName = lc.ParameterName,
-								 DataType = cols == null || lc.ReferencedTableLookupColumn != null ? DataType.None : cols.DataType,
+								 DataType = tableColumn == null || lc.ReferencedTableLookupColumn != null ? DataType.None : tableColumn.DataType,
 								 TriggersBulkInsert = lc.TriggersBulkInsert,
 								 BulkInsertSuffix = lc.BulkInsertSuffix,
 								 RequiresValueLookup = lc.RequiresValueLookup,
 								 ReferencedTableSchema = lc.ReferencedTableSchema,
 								 ReferencedTableName = lc.ReferencedTableName,
 								 ReferencedTableValueColumn = lc.ReferencedTableValueColumn,
-								 Type = cols == null ? DataType.NVarChar : cols.DataType,
-								 IsNullable = cols != null && cols.Descriptors.Any(t => t.GetType() == typeof(NullableTokenDescriptor) && ((NullableTokenDescriptor)t).IsActive)
+								 Type = tableColumn == null ? DataType.NVarChar : tableColumn.DataType,
+								 IsNullable = tableColumn != null && tableColumn.Descriptors.Any(t => t.GetType() == typeof(NullableTokenDescriptor) && ((NullableTokenDescriptor)t).IsActive)
 							 }).ToArray();
 
 			// SingleOrDefault throws if more than one column triggers a bulk insert. The suffix

@@ -15,7 +15,7 @@ namespace NDBGen.Plugins.Descriptors.Columns.DataTypes
         #region Fields
 
         private const string DBTYPE_FORMAT = "timestamp";
-        private const string CSHARP_PROPERT_BODY_FORMAT = "public Byte[] {0} {{ get; set; }}";
+        private const string CSHARP_PROPERTY_BODY_FORMAT = "public Byte[] {0} {{ get; set; }}";
 
         #endregion
 
@@ -49,7 +49,7 @@ namespace NDBGen.Plugins.Descriptors.Columns.DataTypes
         {
             // The property is always typed Byte[] regardless of column tokens, and its name is the
             // Pascal-cased column name.
-            var property = string.Format(CSHARP_PROPERT_BODY_FORMAT, Column.Name.ToPascalCase());
+            var property = string.Format(CSHARP_PROPERTY_BODY_FORMAT, Column.Name.ToPascalCase());
 
             writer.WriteLine(property);
         }

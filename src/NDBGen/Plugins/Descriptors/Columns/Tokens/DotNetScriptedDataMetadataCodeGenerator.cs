@@ -16,8 +16,8 @@ namespace NDBGen.Plugins.Descriptors.Columns.Tokens
         /// </summary>
         protected override object[] GenerateCustomAttributes()
         {
-            var lookup = from schema in ParsedInput.ScriptedData
-                         from table in schema
+            var lookup = from dataGroup in ParsedInput.ScriptedData
+                         from table in dataGroup
                          from column in table.Columns
                          let c = new { table, column }
                          where
