@@ -141,8 +141,7 @@ namespace NDBGen
         /// </summary>
         public Column Parse()
         {
-            string raw = this.Input.Trim();
-            var columnDefinitionSegments = raw.Split('|');
+            var columnDefinitionSegments = this.Input.Trim().Split('|');
 
             if (columnDefinitionSegments.Length < 2)
                 throw new ArgumentException("Must contain, at a minimum, a column name and a datatype delimited by |.");

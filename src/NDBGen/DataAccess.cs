@@ -29,7 +29,7 @@ namespace NDBGen
                 var pluginData = new DataAccessGeneratorPluginData(input);
                 generator.Init(pluginData); 
 
-                var projectFile = ProjectManagement.LoadProjectFile(config, libraries, out var projectFileManager, out bool hasProject, out string outputRootPath);
+                ProjectManagement.LoadProjectFile(config, libraries, out var projectFileManager, out bool hasProject, out string outputRootPath);
 
                 FileInfo outputFile = null;
                 IIndentedTextWriter writer = null;
@@ -93,7 +93,7 @@ namespace NDBGen
                         // writer; with separate files that writer is closed, so the last model's
                         // file is opened again to append to it. Otherwise its own file is opened
                         // and closed here.
-                        var contextWriter = config.ModelAndContextInSameFile ? (config.SeparateFiles ? outputFile.CreateWriter(false) : writer) : new FileInfo(contextFileName).CreateWriter(!config.ModelAndContextInSameFile);
+                        var contextWriter = config.ModelAndContextInSameFile ? (config.SeparateFiles ? outputFile.CreateWriter(false) : writer) : new FileInfo(contextFileName).CreateWriter(true);
                         generator.WriteContextType(config, group, contextWriter);
                         if (!config.ModelAndContextInSameFile || config.SeparateFiles)
                             contextWriter.Dispose();

@@ -24,7 +24,7 @@ namespace NDBGen
                 IProjectFileManager projectFiles;
                 bool loadedProject;
                 string projectLocation;
-                var projectFile = ProjectManagement.LoadProjectFile(config, libraries, out projectFiles, out loadedProject, out projectLocation);
+                ProjectManagement.LoadProjectFile(config, libraries, out projectFiles, out loadedProject, out projectLocation);
 
                 foreach (var fileConfig in config.Files)
                 {
@@ -168,9 +168,7 @@ namespace NDBGen
             if (outputType == SchemaOutputType.Obliterate)
                 items.Reverse();
 
-            var script = string.Join(Environment.NewLine, items);
-
-            return script;
+            return string.Join(Environment.NewLine, items);
         }
         /// <summary>
         /// Builds the data scripts once and writes each configured file from its group. A group
@@ -183,7 +181,7 @@ namespace NDBGen
                 IProjectFileManager projectFiles;
                 bool loadedProject;
                 string projectLocation;
-                var projectFile = ProjectManagement.LoadProjectFile(config, libraries, out projectFiles, out loadedProject, out projectLocation);
+                ProjectManagement.LoadProjectFile(config, libraries, out projectFiles, out loadedProject, out projectLocation);
 
                 var scriptGenerator = libraries.DatabaseScriptGenerators.FindOne(g => g.ConfigurationName == config.Generator);
                 if (scriptGenerator == null)
@@ -370,8 +368,7 @@ namespace NDBGen
 				lastWriteCount = data.Length;
 			}
 
-			var result = generatedScript.ToDictionary(e => e.Key, e => e.Value.ToString());
-			return result;
+			return generatedScript.ToDictionary(e => e.Key, e => e.Value.ToString());
 		}
 
 	}

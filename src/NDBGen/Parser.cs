@@ -81,7 +81,6 @@ namespace NDBGen
         internal static List<ScriptedTableData> ParseScriptedData(string path, string s)
         {
             // gather list of definitions
-            var scriptedData = new List<ScriptedTableData>();
             // GetLines splits on "\n" whatever the platform's newline and drops blank lines; lines
             // starting with "-" are dropped too, so neither ever starts, ends or joins a definition.
             var lines = s.GetLines();
@@ -118,11 +117,7 @@ namespace NDBGen
                 throw new ArgumentException(String.Format("{0} is missing its column definition line", missingColumnDefLine.TableDefLine));
 
             // parse lines into actual data
-            var newScriptedData = definitionText.Select(d => ScriptedTableData.Parse(d)).ToList();
-
-            // concat sources
-            scriptedData.AddRange(newScriptedData);
-            return scriptedData;
+            return definitionText.Select(d => ScriptedTableData.Parse(d)).ToList();
         }
 
         internal static List<Table> ParseTables(string s)

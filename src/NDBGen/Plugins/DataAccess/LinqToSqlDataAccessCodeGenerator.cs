@@ -182,7 +182,7 @@ namespace NDBGen.Plugins.DataAccess
                 // class is also written below.
                 if (enumTokenDescriptor != null)
                 {
-                    var gen = (IAuxilliaryCodeGenerator)this.GetGeneratorForDescriptor((ITableTokenDescriptor)enumTokenDescriptor);
+                    var gen = (IAuxilliaryCodeGenerator)this.GetGeneratorForDescriptor(enumTokenDescriptor);
                     gen.WriteAuxilliaryCode(table, writer);
                 }
 
@@ -195,7 +195,7 @@ namespace NDBGen.Plugins.DataAccess
 
                     foreach (var attribute in tableAttributes)
                     {
-                        writer.WriteLine((object)attribute);
+                        writer.WriteLine(attribute);
                     }
 
                     writer.Write("public partial class {0}", table.TypeName);
@@ -209,7 +209,7 @@ namespace NDBGen.Plugins.DataAccess
                         {
                             // Columns are compared by reference so that a blank line separates
                             // properties but none comes before the first one.
-                            if ((object)column != (object)table.Columns.First()) writer.WriteLine();
+                            if (column != table.Columns.First()) writer.WriteLine();
 
                             GenerateProperty(table, column, writer);
                         }

@@ -86,10 +86,7 @@ namespace NDBGen.Descriptors.Columns.Tokens
             var otherToken = obj as ColumnTokenDescriptorBase;
             if (otherToken == null) return false;
 
-            var thisType = this.GetType();
-            var otherType = otherToken.GetType();
-
-            return thisType == otherType;
+            return this.GetType() == otherToken.GetType();
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace NDBGen.Plugins.Descriptors.Columns.DataTypes
         {
             base.Init(pluginData, descriptor);
 
-            string dbTypeFormat = string.Empty;
+            string dbTypeFormat;
 
             // Scale takes precedence over length; a column with scale gets the two-argument form,
             // for example decimal(18,2).

@@ -1,4 +1,3 @@
-using NDBGen.Descriptors.Columns;
 using NDBGen.Descriptors.Columns.Tokens;
 
 namespace NDBGen.Plugins.Descriptors.Columns.Tokens
@@ -26,9 +25,7 @@ namespace NDBGen.Plugins.Descriptors.Columns.Tokens
 
         void IGenerator<IColumnTokenDescriptor>.Init(IPluginData pluginData, IColumnTokenDescriptor descriptor)
         {
-            // The token descriptor is cast to IColumnDescriptor, so every column token passed here
-            // must also implement that interface or the cast throws.
-            base.Init(pluginData, (IColumnDescriptor)descriptor);
+            base.Init(pluginData, descriptor);
         }
 
         #endregion

@@ -52,7 +52,7 @@ namespace NDBGen.Plugins.Descriptors.Tables.Tokens
                 isEnum ? string.Empty : "ID"));
             writer.WriteLine("{");
 
-            using (var indent = writer.Indent())
+            using (writer.Indent())
             {
                 foreach (var entry in data.Entries)
                 {
