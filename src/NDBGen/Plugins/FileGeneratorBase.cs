@@ -13,9 +13,9 @@ namespace NDBGen.Plugins
 		protected ParsedInput ParsedInput { get { return this.PluginData.ParsedInput; } }
 		protected TPluginData PluginData { get; private set; }
 
-		#region Explicit IGenerator implementattion
+		#region Explicit IGenerator implementation
 		ParsedInput IGenerator.ParsedInput { get { return this.ParsedInput; } }
 		IPluginData IGenerator.PluginData { get { return this.PluginData; } }
-	} 
-	#endregion
+		#endregion
+	}
 }

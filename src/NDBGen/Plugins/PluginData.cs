@@ -72,7 +72,7 @@ namespace NDBGen.Plugins
 		internal ReadOnlyDictionary<Type, Type> ColumnTokenGenerators { get; private set; }
 		internal ReadOnlyDictionary<Type, Type> TableTokenGenerators { get; private set; }
 
-		#region Explicit IGenerator Implementation
+		#region Explicit IPluginData Implementation
 		ReadOnlyDictionary<Type, Type> IPluginData.ColumnDataTypeGenerators { get { return this.ColumnDataTypeGenerators; } }
 		ReadOnlyDictionary<Type, Type> IPluginData.ColumnTokenGenerators { get { return this.ColumnTokenGenerators; } }
 		ReadOnlyDictionary<Type, Type> IPluginData.TableTokenGenerators { get { return this.TableTokenGenerators; } }

@@ -27,7 +27,7 @@ namespace NDBGen.Plugins.DataAccess
 		#region Type: ColumnDataTypeDescriptorBase<IColumnDataTypeCodeSnippetGenerator>
 
 		/// <summary>
-		/// Tries to get the out the descriptor's generator and if one does not exist returns null.
+		/// Gets the descriptor's generator, or null if one does not exist.
 		/// </summary>
 		/// <param name="descriptor">The descriptor</param>
 		/// <returns>An initialized generator</returns>
@@ -47,7 +47,7 @@ namespace NDBGen.Plugins.DataAccess
 		#region Type: ColumnTokenDescriptorBase<IColumnTokenCodeSnippetGenerator>
 
 		/// <summary>
-		/// Tries to get the out the descriptor's generator and if one does not exist returns null.
+		/// Gets the descriptor's generator, or null if one does not exist.
 		/// </summary>
 		/// <param name="descriptor">The descriptor</param>
 		/// <returns>An initialized generator</returns>
@@ -65,7 +65,7 @@ namespace NDBGen.Plugins.DataAccess
 
 		#region Type: TableTokenDescriptorBase<ITableTokenCodeSnippetGenerator>
 		/// <summary>
-		/// Tries to get the out the descriptor's generator and if one does not exist returns null.
+		/// Gets the descriptor's generator, or null if one does not exist.
 		/// </summary>
 		/// <param name="descriptor">The descriptor</param>
 		/// <returns>An initialized generator</returns>

@@ -54,7 +54,7 @@ namespace NDBGen.Descriptors.Columns.Tokens
         }
 
         /// <summary>
-        /// Gets the token tha this descriptor represents.
+        /// Gets the token that this descriptor represents.
         /// </summary>
         /// <value />
         char ITokenDescriptor.Token

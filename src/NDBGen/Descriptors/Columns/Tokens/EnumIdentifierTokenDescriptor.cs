@@ -9,7 +9,7 @@ namespace NDBGen.Descriptors.Columns.Tokens
     public sealed class EnumIdentifierTokenDescriptor : ColumnTokenDescriptorBase
     {
         /// <summary>
-        /// Gets the token tha this descriptor represents.
+        /// Gets the token that this descriptor represents.
         /// </summary>
         /// <value />
         protected override char Token

@@ -7,7 +7,7 @@ namespace NDBGen.Descriptors.Tables.Tokens
     public class FlagsEnumTokenDescriptor : TableTokenDescriptorBase
     {
         /// <summary>
-        /// Gets the token tha this descriptor represents.
+        /// Gets the token that this descriptor represents.
         /// </summary>
         /// <value />
         protected override char Token
