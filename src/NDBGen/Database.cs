@@ -160,7 +160,7 @@ namespace NDBGen
                 lastWriteCount = tables.schemas.SelectMany(t => t).Count();
                 // Dropping the written tables shrinks the list every pass that writes something,
                 // which together with the stall check makes the loop end.
-                tablesToWrite.RemoveAll(t => tables.schemas.SelectMany(t2 => t2).Contains(t));
+                tablesToWrite.RemoveAll(t => tables.schemas.SelectMany(schema => schema).Contains(t));
             }
 
             // Drops must run in reverse creation order, so tables that reference others go before
@@ -238,15 +238,15 @@ namespace NDBGen
 						string.Join(Environment.NewLine + "\t", items
 							.Select(a => new
 							{
-								e = a,
+								entry = a,
 								unresolvedDependencies = a.Data.Columns
 									.Select(c => new { columnData = c, foreignKeyTable = c.ReferencedTableSchema != null ? new TableKey(c.ReferencedTableSchema, c.ReferencedTableName) : new TableKey() })
 									.Where(reference => reference.foreignKeyTable != default(TableKey) && reference.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w => w.TableKey == reference.foreignKeyTable))
 									.Select(reference => string.Format("{0}.{1}", reference.foreignKeyTable.SchemaName, reference.foreignKeyTable.TableName))
 							})
-							.OrderBy(a => a.e.Data.TableSchemaName)
-							.ThenBy(a => a.e.Data.TableName)
-							.Select(a => string.Format("{0}.{1} ({2})", a.e.Data.TableSchemaName, a.e.Data.TableName, string.Join(", ", a.unresolvedDependencies.ToArray())))
+							.OrderBy(a => a.entry.Data.TableSchemaName)
+							.ThenBy(a => a.entry.Data.TableName)
+							.Select(a => string.Format("{0}.{1} ({2})", a.entry.Data.TableSchemaName, a.entry.Data.TableName, string.Join(", ", a.unresolvedDependencies.ToArray())))
 							.ToArray()
 						)
 					));
@@ -255,14 +255,14 @@ namespace NDBGen
 				var data = items
 					.Select(a => new
 					{
-						e = a,
+						entry = a,
 						unresolvedDependencies = a.Data.Columns
 							.Select(c => new {columnData = c, foreignKeyTable = c.ReferencedTableSchema != null ? new TableKey(c.ReferencedTableSchema, c.ReferencedTableName) : new TableKey()})
 							.Where(reference => reference.foreignKeyTable != default(TableKey) && reference.foreignKeyTable != a.Data.TableKey && !writtenData.Any(w=>w.TableKey==reference.foreignKeyTable))
 							.Select(reference => reference.foreignKeyTable)
 					})
 					.Where(a => !a.unresolvedDependencies.Any())
-					.Select(a => a.e)
+					.Select(a => a.entry)
 					.ToArray();
 
 				foreach (var entry in data)
